@@ -53,7 +53,7 @@ namespace DevExpress.XtraNavBar.Frames {
 			if(disposing) {
 				if(this.txtName.Enabled) {
 					updating = true;
-					txtName_Validated(this.txtName, EventArgs.Empty);
+					ChangeName();
 				}
 				if(components != null) {
 					components.Dispose();

@@ -129,6 +129,10 @@ namespace Tests {
 			Call(NameBox, typeof(Control), "OnValidated", EventArgs.Empty);
 			Assert.Equal(OwnStyles.Concat(new[] { "Left" }), Items);
 			Assert.Equal(new object[] { navBar.Styles["Left"] }, GridObjects);
+			// A name typed but not yet validated is kept when the page closes.
+			NameBox.Text = "Closed";
+			designer.Dispose();
+			Assert.NotNull(navBar.Styles["Closed"]);
 		}
 		[Fact]
 		public void LayoutToggleShowsAndHidesTheLayoutPanel() {
