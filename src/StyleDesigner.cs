@@ -377,7 +377,7 @@ namespace DevExpress.XtraNavBar.Frames {
 			updateSL = false;
 			// Selecting raises the change event. Otherwise the event was suppressed above, so the
 			// handler is called by hand.
-			if(StyleList.SelectedIndex < 0) StyleList.SelectedIndex = 0;
+			if(StyleList.SelectedIndex < 0 && StyleList.Items.Count > 0) StyleList.SelectedIndex = 0;
 			else StyleList_SelectedIndexChanged(null, null);
 			if(NavBar != null) NavBar.LayoutChanged();
 		}
@@ -464,6 +464,7 @@ namespace DevExpress.XtraNavBar.Frames {
 		}
 
 		private void StyleList_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e) {
+			if(e.Index < 0) return;
 			string name = StyleList.Items[e.Index].ToString();
 			Brush foreBrush = SystemBrushes.WindowText;
 			// A name missing from Styles is left undrawn.

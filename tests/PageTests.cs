@@ -103,6 +103,16 @@ namespace Tests {
 			Click(designer, "btClear");
 			Assert.Equal(OwnStyles, Items);
 			Assert.Equal(OwnStyles.Length, navBar.Styles.Count);
+			// A control with only user styles: Clear empties the list, which still draws its focus.
+			foreach(string name in OwnStyles) navBar.Styles.Remove(name);
+			Call(designer, typeof(StyleDesigner), "FillData");
+			Click(designer, "btAdd");
+			Click(designer, "btClear");
+			Assert.Empty(Items);
+			Assert.Equal("(null)", NameBox.Text);
+			using(Bitmap bitmap = new Bitmap(10, 10))
+			using(Graphics graphics = Graphics.FromImage(bitmap))
+				Call(List, typeof(ListBox), "OnDrawItem", new DrawItemEventArgs(graphics, List.Font, Rectangle.Empty, -1, DrawItemState.Focus));
 		}
 		[Fact]
 		public void DefaultSettingsGiveTheDefaultLookBack() {
