@@ -483,6 +483,7 @@ namespace DevExpress.XtraNavBar.Frames {
 			// Long names are cut with an ellipsis to fit the item bounds.
 			strF.Trimming = StringTrimming.EllipsisCharacter;
 			e.Graphics.DrawString(name, e.Font, foreBrush, e.Bounds, strF);
+			strF.Dispose();
 		}
 
 		private void chbLayout_CheckedChanged(object sender, System.EventArgs e) {
