@@ -71,12 +71,12 @@ namespace DevExpress.XtraNavBar.Frames {
 			this.FillData();
 		}
 		private string[] StyleNames(DevExpress.XtraNavBar.NavBarControl navBar) {
-			string[] Names = new string[navBar.Styles.Count];
+			string[] names = new string[navBar.Styles.Count];
 			int i = 0;
 			foreach(System.Collections.DictionaryEntry item in navBar.Styles) {
-				Names.SetValue(item.Key, i++);
+				names[i++] = item.Key.ToString();
 			}
-			return Names;
+			return names;
 		}
 		protected virtual void FillData() {
 			this.StyleList.Items.Clear();
@@ -415,7 +415,7 @@ namespace DevExpress.XtraNavBar.Frames {
 		/// </summary>
 		private void ChangeName() {
 			if(StyleList.SelectedItem == null) return;
-			string newName = txtName.Text.ToString(), oldName = StyleList.SelectedItem.ToString();
+			string newName = txtName.Text, oldName = StyleList.SelectedItem.ToString();
 			if(newName == "") {
 				txtName.Text = oldName; newName = oldName;
 			}
