@@ -134,8 +134,7 @@ namespace DevExpress.XtraNavBar.Frames {
 			// empty.
 			PropertyDescriptor pDesc = TypeDescriptor.GetProperties(InitInfo.EditingObject)["ViewStylesInfo"];
 			if(pDesc != null) {
-				object obj = pDesc.GetValue(InitInfo.EditingObject);
-				pg.SelectedObject = obj;
+				pg.SelectedObject = pDesc.GetValue(InitInfo.EditingObject);
 				pg.CommandsVisibleIfAvailable = false;
 			}
 		}
